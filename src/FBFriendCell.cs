@@ -63,7 +63,7 @@ public class FBFriendCell : MonoBehaviour {
             yield return www;
 
             if (callback != null) {
-                callback(www.texture);
+                callback(String.IsNullOrEmpty(www.error) ? www.texture : null);
             }
         }
     }

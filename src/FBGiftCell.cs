@@ -112,7 +112,7 @@ public class FBGiftCell : MonoBehaviour {
 
             if (callback != null)
             {
-                callback(www.texture);
+                callback(String.IsNullOrEmpty(www.error) ? www.texture : null);
             }
         }
     }

@@ -108,7 +108,7 @@ public class FBGiftInbox : MonoBehaviour
                 cell.transform.parent = ScrollArea.contentContainer.transform;
                 cell.transform.localPosition = new Vector3(0, i * -CellSpaceY);
 
-                var friend = friends.FirstOrDefault(f => f.Id == requests[i].From.Id);
+                var friend = requests[i].From == null ? null : friends.FirstOrDefault(f => f.Id == requests[i].From.Id);
                 cell.Populate(
                     requests[i], friend,
                     this.OnRequestAccept,
@@ -134,7 +134,7 @@ public class FBGiftInbox : MonoBehaviour
 
     private void OnRequestAccept(FBGiftCell cell)
     {
-        if(GiftConfig != null)
+        if(GiftConfig != null && cell.Request.From != null)
         {
             var to = new[] { cell.Request.From.Id };
             FacebookManager.Instance.SendGift(GiftConfig.ObjectId, GiftConfig.Message, to, GiftConfig.Title, GiftConfig.Data);

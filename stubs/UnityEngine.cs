@@ -349,7 +349,7 @@ namespace UnityEngine
     {
         private static readonly HttpClient http = new HttpClient();
 
-        /// <summary>Loads a file:// or http(s) URL at once; the texture stays null when the load fails.</summary>
+        /// <summary>Loads a file:// or http(s) URL at once; when the load fails, error tells why and the texture stays null.</summary>
         public WWW(string url)
         {
             try
@@ -357,12 +357,14 @@ namespace UnityEngine
                 var uri = new Uri(url);
                 texture = new Texture2D(uri.IsFile ? File.ReadAllBytes(uri.LocalPath) : http.GetByteArrayAsync(uri).GetAwaiter().GetResult());
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                error = e.Message;
             }
         }
 
         public Texture2D texture { get; }
+        public string error { get; }
 
         public void Dispose()
         {

@@ -40,6 +40,11 @@ public class FacebookTests
         Assert.Null(cells[1].Image.GetComponent<Renderer>().material.mainTexture);
         Assert.False(inbox.NoRequestsDisplay.activeSelf);
 
+        // A request with no sender still gets its cell, and accepting it drops the request
+        Populate(new List<FBRequest> { new FBRequest { Id = "request4" } });
+        Click(Assert.Single(Program.Cells(inbox)).AcceptButton);
+        Assert.Equal("request4", FB.DeletedRequestIds.Last());
+
         Populate(new List<FBRequest>());
         Assert.Empty(Program.Cells(inbox));
         Assert.True(inbox.NoRequestsDisplay.activeSelf);
