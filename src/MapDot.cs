@@ -20,7 +20,7 @@ public class MapDot : MonoBehaviour
 
         if (UserManager.Instance.User.Level.LevelNum > 5)
         {
-            timescale = 5f / (float)UserManager.Instance.User.Level.LevelNum;
+            timescale = 5f / UserManager.Instance.User.Level.LevelNum;
         }
         
         
