@@ -51,8 +51,8 @@ public class FBGiftCell : MonoBehaviour {
                 }
 
                 // Fix the texture
-                var mat = Image.gameObject.GetComponent<Renderer>();
-                mat.material.mainTexture = t;
+                var renderer = Image.gameObject.GetComponent<Renderer>();
+                renderer.material.mainTexture = t;
 
                 // Then fix the uvs
                 var mf = Image.gameObject.GetComponent<MeshFilter>();
