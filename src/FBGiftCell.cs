@@ -43,8 +43,7 @@ public class FBGiftCell : MonoBehaviour {
 
         if (friend != null)
         {
-            var url = friend.ImageUrl;
-            StartCoroutine(LoadProfilePic(url, (Texture2D t) => {
+            StartCoroutine(LoadProfilePic(friend.ImageUrl, (Texture2D t) => {
                 if (t == null) {
                     Debug.LogError("Bad texture from profile pic");
                     return;
