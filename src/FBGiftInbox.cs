@@ -96,11 +96,10 @@ public class FBGiftInbox : MonoBehaviour
 
         // Display stuff
         bool noRequests = requests == null || requests.Count == 0;
-        bool hasRequests = !noRequests;
 
         ShowOutOfGifts(noRequests);
 
-        if(hasRequests)
+        if(!noRequests)
         {
             for (int i = 0; i < requests.Count; i++)
             {
